@@ -1,0 +1,6 @@
+namespace Yue3.Model.Result
+{
+    public class Result
+    {
+    }
+}
