@@ -98,7 +98,7 @@ namespace JalsaDex.Service.Manager.WebAp
                     {
                         // The status must be set before the body is written.
                         request.StatusCode = (int)response.StatusCode;
-                        await request.RespondWithJsonBodyAsync(new BaseResponse2
+                        await request.RespondWithJsonBodyAsync(new BaseResponse
                         {
                             Code = response.StatusCode,
                             Message = response.Message ?? response.Exception?.Message ??

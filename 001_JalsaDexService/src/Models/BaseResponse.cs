@@ -2,7 +2,7 @@ using System.Net;
 
 namespace Yue3.Model.JalsaDex.Response
 {
-    public class BaseResponse2
+    public class BaseResponse
     {
         public HttpStatusCode Code { get; set; }
 
