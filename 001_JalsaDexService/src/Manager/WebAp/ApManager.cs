@@ -15,7 +15,7 @@ namespace JalsaDex.Service.Manager.WebAp
 {
     internal class ApManager : HttpServer
     {
-        private HttpClient reWClient = new HttpClient();
+        private HttpClient proxyClient = new HttpClient();
 
         private static string proxyUrl = "localhost:5173";
 
@@ -88,7 +88,7 @@ namespace JalsaDex.Service.Manager.WebAp
                 }
                 else
                 {
-                    var response = await reWClient.SendStreamAsync<object>(request.HttpMethod, "http://" + proxyUrl + request.Url.PathAndQuery);
+                    var response = await proxyClient.SendStreamAsync<object>(request.HttpMethod, "http://" + proxyUrl + request.Url.PathAndQuery);
                     logger?.LogDebug("Request: ({method}) {url} |--| Response: ({code}) {message}",
                         request.HttpMethod.ToUpper(), "http://" + proxyUrl + request.Url.PathAndQuery,
                         response.StatusCode, response.Message);
