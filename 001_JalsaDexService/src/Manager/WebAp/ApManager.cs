@@ -60,7 +60,7 @@ namespace JalsaDex.Service.Manager.WebAp
             logger.LogInformation("Service are hosted on http://localhost:{port}", server.Port);
 
             // Waits forever so the method never completes while the host is serving.
-            await Task.Delay(-1);
+            await Task.Delay(System.Threading.Timeout.Infinite);
         }
         #endregion
         public override async Task AcceptContextAsync(HttpServerRequest request)
