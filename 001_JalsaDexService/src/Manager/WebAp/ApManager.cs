@@ -68,16 +68,16 @@ namespace JalsaDex.Service.Manager.WebAp
             if (request.Url == null) { request.Abort(); return; }
             // Drops the leading slash and empty segments, so "/api//users/" becomes ["api",
             // "users"].
-            var url = request.Url.AbsolutePath.Substring(1).Split('/').Where(x => !string.IsNullOrEmpty(x)).ToArray();
+            var segments = request.Url.AbsolutePath.Substring(1).Split('/').Where(x => !string.IsNullOrEmpty(x)).ToArray();
             var querys = request.GetQuerys();
             // Only exactly two segments count as an API call; "/api" alone or "/api/a/b" is sent
             // on to the frontend server.
-            if (url.FirstOrDefault() == "api" && url.Length == 2)
+            if (segments.FirstOrDefault() == "api" && segments.Length == 2)
             {
                 await request.RespondWithJsonBodyAsync(new
                 {
                     Querys = querys,
-                    API = url
+                    API = segments
                 });
             }
             else
