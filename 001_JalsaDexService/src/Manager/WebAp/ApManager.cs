@@ -69,14 +69,13 @@ namespace JalsaDex.Service.Manager.WebAp
             // Drops the leading slash and empty segments, so "/api//users/" becomes ["api",
             // "users"].
             var segments = request.Url.AbsolutePath.Substring(1).Split('/').Where(x => !string.IsNullOrEmpty(x)).ToArray();
-            var querys = request.GetQuerys();
             // Only exactly two segments count as an API call; "/api" alone or "/api/a/b" is sent
             // on to the frontend server.
             if (segments.FirstOrDefault() == "api" && segments.Length == 2)
             {
                 await request.RespondWithJsonBodyAsync(new
                 {
-                    Querys = querys,
+                    Querys = request.GetQuerys(),
                     API = segments
                 });
             }
